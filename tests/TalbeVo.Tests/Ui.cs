@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TalbeVo.Tests
+{
+    /// <summary>
+    /// Runs every form on one UI thread with a message loop, and answers dialogs as a user would.
+    /// </summary>
+    public static class Ui
+    {
+        private static readonly Control _marshal;
+
+        static Ui()
+        {
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Control marshal = null;
+            Thread thread = new Thread(() =>
+            {
+                marshal = new Control();
+                marshal.CreateControl();
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+            _marshal = marshal;
+        }
+
+        public static void Run(Action action)
+        {
+            Run<object>(() => { action(); return null; });
+        }
+
+        public static T Run<T>(Func<T> func)
+        {
+            T result = default(T);
+            Exception error = null;
+            IAsyncResult call = _marshal.BeginInvoke((MethodInvoker)delegate
+            {
+                try { result = func(); }
+                catch (Exception e) { error = e; }
+            });
+            Assert.True(call.AsyncWaitHandle.WaitOne(60000), "the UI did not answer in time");
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+            return result;
+        }
+
+        /// <summary>
+        /// Once a visible form matching the test is open, runs the action on it (on the UI thread).
+        /// </summary>
+        public static void When<T>(Func<T, bool> match, Action<T> action) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && match(f));
+                if (form == null) return;
+                timer.Stop();
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
+        }
+
+        public static void When<T>(Action<T> action) where T : Form
+        {
+            When<T>(f => true, action);
+        }
+
+        /// <summary>
+        /// Once a message box is shown, keeps its text in the box given and presses its first button.
+        /// </summary>
+        public static void WhenMessageBox(string[] text)
+        {
+            When<Form>(f => f.GetType().Name == "MessageBoxForm", box =>
+            {
+                text[0] = Field<string>(box, "msgbox_text");
+                Field<Button[]>(box, "buttons")[0].PerformClick();
+            });
+        }
+
+        /// <summary>
+        /// Pumps messages until the condition holds, for at most ten seconds.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(condition(), "the condition was not met in time");
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        public static void Click(object owner, string buttonName)
+        {
+            Field<Button>(owner, buttonName).PerformClick();
+        }
+    }
+}
