@@ -89,6 +89,19 @@ namespace TalbeVo.Tests
         }
 
         /// <summary>
+        /// Once a file dialog is shown, types the path and presses its Open or Save button.
+        /// </summary>
+        public static void WhenFileDialog(string path)
+        {
+            When<Form>(f => f.GetType().Name == "DialogForm", form =>
+            {
+                object dialog = Field<object>(form, "owner");
+                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Click(dialog, "openSaveButton");
+            });
+        }
+
+        /// <summary>
         /// Pumps messages until the condition holds, for at most ten seconds.
         /// </summary>
         public static void WaitFor(Func<bool> condition)
