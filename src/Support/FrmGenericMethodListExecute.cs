@@ -242,7 +242,7 @@ namespace Talrilia.TalbeVo.Support
 			if (_dataGridView.InvokeRequired)
 			{
 				UpdateGridRowDelegate updateGridRow = new UpdateGridRowDelegate(UpdateGridRow);
-				Invoke(updateGridRow,
+				_dataGridView.Invoke(updateGridRow,
 					new object[]{dataGridRow,image});
 			}
 			else

@@ -5,8 +5,11 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestFramework("TalbeVo.Tests.UiTestFramework", "TalbeVo.Tests")]
 
 namespace TalbeVo.Tests
 {
@@ -46,6 +49,8 @@ namespace TalbeVo.Tests
             Exception error = null;
             IAsyncResult call = _marshal.BeginInvoke((MethodInvoker)delegate
             {
+                // The call carries the test thread's context; forms here post back to the UI thread.
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 try { result = func(); }
                 catch (Exception e) { error = e; }
             });
@@ -128,6 +133,19 @@ namespace TalbeVo.Tests
         public static void Click(object owner, string buttonName)
         {
             Field<Button>(owner, buttonName).PerformClick();
+        }
+    }
+
+    /// <summary>
+    /// Starts the UI thread before any test runs: Mono's WinForms posts every synchronization-context
+    /// callback to the thread that created the first control.
+    /// </summary>
+    public class UiTestFramework : XunitTestFramework
+    {
+        public UiTestFramework(IMessageSink messageSink)
+            : base(messageSink)
+        {
+            Ui.Run(() => { });
         }
     }
 }
