@@ -32,6 +32,7 @@ namespace Talrilia.TalbeVo.Support
         private DataGridView                    _dataGridViewDeveloperTrace;
         private Splitter                        splitter3;
         private TextBox                         _textBoxLogData;
+        private Button                          _buttonOK;
         /// <summary>
         /// Attached to the screen capture picture box. Its two items are the only way to enlarge or
         /// save the capture.
@@ -362,6 +363,7 @@ namespace Talrilia.TalbeVo.Support
             _dataGridViewDeveloperTrace = new DataGridView();
             splitter3 = new Splitter();
             _textBoxLogData = new TextBox();
+            _buttonOK = new Button();
             _contextMenuStripScreenCapture = new ContextMenuStrip(components);
             _toolStripMenuItemShowFullImage = new ToolStripMenuItem();
             _toolStripMenuItemSaveToFile = new ToolStripMenuItem();
@@ -449,7 +451,7 @@ namespace Talrilia.TalbeVo.Support
             splitter3.TabStop = false;
 
             //_textBoxLogData
-            _textBoxLogData.Dock = DockStyle.Fill;
+            _textBoxLogData.Dock = DockStyle.Top;
             _textBoxLogData.Location = new Point(0, 392);
             _textBoxLogData.Multiline = true;
             _textBoxLogData.Name = "_textBoxLogData";
@@ -457,6 +459,15 @@ namespace Talrilia.TalbeVo.Support
             _textBoxLogData.ScrollBars = ScrollBars.Both;
             _textBoxLogData.Size = new Size(792, 174);
             _textBoxLogData.TabIndex = 4;
+
+            //_buttonOK
+            _buttonOK.Location = new Point(358, 569);
+            _buttonOK.Name = "_buttonOK";
+            _buttonOK.Size = new Size(75, 23);
+            _buttonOK.TabIndex = 5;
+            _buttonOK.Text = "OK";
+            _buttonOK.UseVisualStyleBackColor = true;
+            _buttonOK.Click += new EventHandler(_buttonOK_Click);
 
             //_contextMenuStripScreenCapture
             _contextMenuStripScreenCapture.Items.AddRange(new ToolStripItem[] {
@@ -508,7 +519,8 @@ namespace Talrilia.TalbeVo.Support
             //FrmErrorReport
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(792, 566);
+            ClientSize = new Size(792, 595);
+            Controls.Add(_buttonOK);
             Controls.Add(_textBoxLogData);
             Controls.Add(splitter3);
             Controls.Add(_dataGridViewDeveloperTrace);

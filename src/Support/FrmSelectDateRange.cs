@@ -15,7 +15,7 @@ namespace Talrilia.TalbeVo.Support {
         private Button _buttonAccept;
         private Button _buttonCancel;
         protected DateTime _minDate;
-        protected DateTime _maxDate;
+        protected DateTime _maxDate = DateTime.MaxValue;
 
         protected override void Dispose( bool disposing ) {
             if ( disposing && components != null ) {

@@ -76,6 +76,22 @@ namespace TalbeVo.Tests
         [Fact]
         public void DateRangeNoneGivesOpenEndsAndCancelKeepsValues()
         {
+            FrmSelectDateRange unset = new FrmSelectDateRange();
+            bool[] ticked = new bool[2];
+            Ui.Run(() =>
+            {
+                Ui.When<FrmSelectDateRange>(f =>
+                {
+                    ticked[0] = Ui.Field<CheckBox>(f, "_checkBoxNoMinimumDate").Checked;
+                    ticked[1] = Ui.Field<CheckBox>(f, "_checkBoxNoMaximumDate").Checked;
+                    Ui.Click(f, "_buttonAccept");
+                });
+                return unset.ShowDialog();
+            });
+            Assert.Equal(new[] { true, true }, ticked);
+            Assert.Equal(DateTime.MinValue, unset.MinDate);
+            Assert.Equal(DateTime.MaxValue, unset.MaxDate);
+
             DateTime min = new DateTime(2020, 1, 2), max = new DateTime(2021, 3, 4);
             FrmSelectDateRange range = new FrmSelectDateRange { MinDate = min, MaxDate = max };
             Ui.Run(() =>

@@ -127,7 +127,7 @@ namespace TalbeVo.Tests
 
         /// <summary>
         /// With a trace entry and a running log, opens the error dialog, sets every check box as given,
-        /// and hands back the preview it opened (closed again).
+        /// and hands back the preview it opened, closed with its OK button while the error dialog stays open.
         /// </summary>
         private static FrmErrorReport Preview(bool include)
         {
@@ -139,18 +139,23 @@ namespace TalbeVo.Tests
                 new SolnovanException("traced failure", null, "frame");
                 log.StartLogging(logPath, false);
                 FrmErrorReport preview = null;
-                Ui.Run(() =>
+                bool detailOpen = false;
+                DialogResult result = Ui.Run(() =>
                 {
                     Ui.When<FrmDetailError>(f =>
                     {
                         foreach (string box in Boxes) Ui.Field<CheckBox>(f, box).Checked = include;
-                        Ui.When<FrmErrorReport>(r => { preview = r; r.Close(); });
+                        Ui.When<FrmErrorReport>(r => { preview = r; Ui.Click(r, "_buttonOK"); });
                         Ui.Click(f, "_buttonPreviewReport");
+                        detailOpen = f.Visible;
                         Ui.Click(f, "_buttonOK");
                     });
                     return FormSupport.ShowErrorDetailDialog("Disk full", "While saving", null);
                 });
                 Assert.NotNull(preview);
+                Assert.Equal(DialogResult.OK, preview.DialogResult);
+                Assert.True(detailOpen);
+                Assert.Equal(DialogResult.OK, result);
                 return preview;
             }
             finally
