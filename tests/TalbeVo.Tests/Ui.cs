@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -22,6 +23,8 @@ namespace TalbeVo.Tests
 
         static Ui()
         {
+            // Mono's file dialogs fall back to the desktop when their remembered folder is gone, and ask about a missing one.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             ManualResetEvent ready = new ManualResetEvent(false);
             Control marshal = null;
             Thread thread = new Thread(() =>
