@@ -27,17 +27,27 @@ namespace TalbeVo.Tests
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             ManualResetEvent ready = new ManualResetEvent(false);
             Control marshal = null;
+            Exception failure = null;
             Thread thread = new Thread(() =>
             {
-                marshal = new Control();
-                marshal.CreateControl();
+                try
+                {
+                    marshal = new Control();
+                    marshal.CreateControl();
+                }
+                catch (Exception e)
+                {
+                    // No display, say: the tests fail at once instead of waiting for a UI thread that is gone.
+                    failure = e;
+                }
                 ready.Set();
-                Application.Run();
+                if (failure == null) Application.Run();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
             ready.WaitOne();
+            if (failure != null) ExceptionDispatchInfo.Capture(failure).Throw();
             _marshal = marshal;
         }
 
