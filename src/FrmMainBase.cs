@@ -172,9 +172,9 @@ namespace Talrilia.TalbeVo
 					topmenu.DropDownItems.Add(new ToolStripMenuItem("&Cascade",
 						BitmapSupport.GetBitmap(BitmapImage.WindowsCascade),new EventHandler(OnCascade_clicked)));
 					topmenu.DropDownItems.Add(new ToolStripMenuItem("Tile &Horizontally",
-						BitmapSupport.GetBitmap(BitmapImage.WindowsTileHorizontally),new EventHandler(OnVertical_clicked)));
+						BitmapSupport.GetBitmap(BitmapImage.WindowsTileHorizontally),new EventHandler(OnHorizontal_clicked)));
 					topmenu.DropDownItems.Add(new ToolStripMenuItem("Tile &Vertically",
-						BitmapSupport.GetBitmap(BitmapImage.WindowsTileVertically),new EventHandler(OnHorizontal_clicked)));
+						BitmapSupport.GetBitmap(BitmapImage.WindowsTileVertically),new EventHandler(OnVertical_clicked)));
 					topmenu.DropDownItems.Add("-");			// Separator
 					MainMenuStrip.MdiWindowListItem = topmenu;
 				}

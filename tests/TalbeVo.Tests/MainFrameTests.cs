@@ -235,6 +235,8 @@ namespace TalbeVo.Tests
                     MenuItem(frame, "&Window", layout).PerformClick();
                     Application.DoEvents();
                     Assert.False(children[0].Bounds.IntersectsWith(children[1].Bounds), layout);
+                    // Tiled horizontally, the children lie one above the other; vertically, side by side.
+                    Assert.True(layout == "Tile &Horizontally" ? children[0].Left == children[1].Left : children[0].Top == children[1].Top, layout);
                 }
                 MenuItem(frame, "&Window", "&Cascade").PerformClick();
                 Application.DoEvents();
