@@ -277,7 +277,6 @@ namespace Talrilia.TalbeVo.Support
 		/// </summary>
 		protected void ExecuteMethods()
 		{
-			_isExecuting = true;
 			_errorException = null;
 			foreach (DataGridViewRow dataGridRow in _dataGridView.Rows)
 			{
@@ -286,7 +285,8 @@ namespace Talrilia.TalbeVo.Support
 				{
 					// Execute method and get result
 					GenericMethodDelegate genericDelegate = (GenericMethodDelegate)dataGridRow.Tag;
-					_toolStripStatusLabel.Text = String.Format("Executing: {0}",dataGridRow.Cells[0].Value);
+					String status = String.Format("Executing: {0}",dataGridRow.Cells[0].Value);
+					_statusStrip.Invoke(new MethodInvoker(delegate { _toolStripStatusLabel.Text = status; }));
 					// Called with no arguments. An exception from the call or from GetResult marks
 					// the row as failed.
 					genericDelegate(new object[0]).GetResult();			// This can include user confirmation loops
@@ -294,7 +294,8 @@ namespace Talrilia.TalbeVo.Support
 				catch (Exception e)
 				{
 					UpdateGridRow(dataGridRow,BitmapImage.ControlCross);
-					_toolStripStatusLabel.Text = String.Format("Error: {0}",e.Message);
+					String error = String.Format("Error: {0}",e.Message);
+					_statusStrip.Invoke(new MethodInvoker(delegate { _toolStripStatusLabel.Text = error; }));
 					_errorException = e;
 					break;
 				}
@@ -330,6 +331,8 @@ namespace Talrilia.TalbeVo.Support
 			{
 				// RunWorkerAsync throws if the worker is already busy.
 				_backgroundWorker.RunWorkerAsync();
+				// Set here, not on the worker, so a Cancel click right after Load only requests a stop.
+				_isExecuting = true;
 			}
 			catch (Exception ex)
 			{

@@ -46,7 +46,10 @@ namespace TalbeVo.Tests
         public void ListRunsAllMethodsInOrderAndClosesItselfWithOk()
         {
             Steps steps = new Steps();
-            Assert.Equal(DialogResult.OK, RunList(steps, null));
+            // The worker touches the form's controls only through Invoke.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try { Assert.Equal(DialogResult.OK, RunList(steps, null)); }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
             Assert.Equal(new[] { "First", "Second", "Third" }, steps.Ran);
         }
 
