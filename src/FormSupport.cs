@@ -99,6 +99,7 @@ namespace Talrilia.TalbeVo
 			DialogResult result=folderBrowserDialog.ShowDialog(FrmMainBase.GlobalInstance);
 			if(result==DialogResult.OK)
 				folderPath=folderBrowserDialog.SelectedPath;
+			folderBrowserDialog.Dispose();
 
 			return result;
 		}
@@ -120,6 +121,7 @@ namespace Talrilia.TalbeVo
 			DialogResult result=openFileDialog.ShowDialog(FrmMainBase.GlobalInstance);
 			if(result==DialogResult.OK)
 				fileName=openFileDialog.FileName;
+			openFileDialog.Dispose();
 
 			return result;
 
@@ -138,6 +140,7 @@ namespace Talrilia.TalbeVo
 			DialogResult result=saveFileDialog.ShowDialog(FrmMainBase.GlobalInstance);
 			if(result==DialogResult.OK)
 				fileName=saveFileDialog.FileName;
+			saveFileDialog.Dispose();
 
 			return result;
 
@@ -151,7 +154,9 @@ namespace Talrilia.TalbeVo
 			frmDetailError.ErrorDetail=errorDetails;
 			frmDetailError.AdditionalInformation=additionalInformation;
 			frmDetailError.Exception=exception;
-			return frmDetailError.ShowDialog();
+			DialogResult result=frmDetailError.ShowDialog();
+			frmDetailError.Dispose();
+			return result;
 		}
 		#endregion
 		#region Show message boxes system methods
@@ -290,7 +295,9 @@ namespace Talrilia.TalbeVo
 				frmGenericMethodExecute.OperationDescription=operationDescription;
 			// The result is read after the modal dialog closes, however it was closed.
 			frmGenericMethodExecute.ShowDialog();
-			return frmGenericMethodExecute.MethodResult;
+			GenericMethodResult methodResult=frmGenericMethodExecute.MethodResult;
+			frmGenericMethodExecute.Dispose();
+			return methodResult;
 		}
 		//Show serializable object properties form
 		public static DialogResult ShowObjectPropertiesForm(ref object obj, string formTitle,
@@ -310,6 +317,7 @@ namespace Talrilia.TalbeVo
 				frmObjectProperties.AssertValidity=assertValidity;
 				if((result=frmObjectProperties.ShowDialog())==DialogResult.OK)
 					obj=frmObjectProperties.SelectedProperties;
+				frmObjectProperties.Dispose();
 				return result;
 
 			}
@@ -319,6 +327,7 @@ namespace Talrilia.TalbeVo
 			frmPropertyGrid.AssertValidity=assertValidity;
 			if((result=frmPropertyGrid.ShowDialog())==DialogResult.OK)
 				obj=frmPropertyGrid.SelectedObject;
+			frmPropertyGrid.Dispose();
 			return result;
 		
 		}

@@ -40,6 +40,7 @@ namespace Talrilia.TalbeVo.Editors
 			// On Cancel the incoming value is returned as is, so the designer sees no change.
 			if(frmItemCollection.ShowDialog() == DialogResult.OK)
 				value=frmItemCollection.ItemCollection;
+			frmItemCollection.Dispose();
 
 			return value;
 		}

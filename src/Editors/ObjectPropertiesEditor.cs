@@ -69,6 +69,7 @@ namespace Talrilia.TalbeVo.Editors
             //
             if (window.ShowDialog() == DialogResult.OK)
                 value = window.SelectedProperties;
+            window.Dispose();
 
             // On Cancel or any result other than OK the original value is returned unchanged, so
             // the grid sees no edit.

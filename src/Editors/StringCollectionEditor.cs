@@ -54,6 +54,7 @@ namespace Talrilia.TalbeVo.Editors
 				// confirms with OK.
 				value = stringCollectionEditor.StringCollection;
 			}
+			stringCollectionEditor.Dispose();
 
 			return value;
 		}

@@ -108,6 +108,7 @@ namespace Talrilia.TalbeVo.Support
 
             // Modal call that returns after the preview closes; its result is not used.
             frmErrorReport.ShowDialog();
+            frmErrorReport.Dispose();
         }
 
         private void _buttonSaveReport_Click(object sender, EventArgs e)

@@ -60,6 +60,7 @@ namespace Talrilia.TalbeVo.Support
         /// </summary>
 		private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmDeveloperTrace));
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
@@ -362,7 +363,7 @@ namespace Talrilia.TalbeVo.Support
 			if (string.IsNullOrEmpty(tag)) return;
 
 			// show tool tip with stack trace
-			ToolTip toolTip = new ToolTip();
+			ToolTip toolTip = new ToolTip(components);
 			toolTip.ToolTipTitle = "Stack Trace";
 			// Thirty seconds, so a long stack trace stays up long enough to read.
 			toolTip.AutoPopDelay = 30000;

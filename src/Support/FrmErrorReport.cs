@@ -304,6 +304,7 @@ namespace Talrilia.TalbeVo.Support
 
             //Show form
             form.ShowDialog();
+            form.Dispose();
 
         }//_toolStripMenuItemShowFullImage_Click
 

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Talrilia.CALLAREL_Operations.Diagnostics;
 using Talrilia.CALLAREL_Operations.Exceptions;
@@ -47,10 +48,9 @@ namespace TalbeVo.Tests
         [Fact]
         public void PreviewShowsEveryPartWhenAllAreTicked()
         {
-            FrmErrorReport preview = Preview(true);
-            ErrorReport report = preview.ErrorReport;
-            Ui.Run(() =>
+            Preview(true, preview =>
             {
+                ErrorReport report = preview.ErrorReport;
                 Assert.NotNull(report.SessionEnvironment);
                 Assert.Same(report.SessionEnvironment, Ui.Field<PropertyGrid>(preview, "_propertyGridSessionEnvironment").SelectedObject);
                 Assert.NotNull(report.ScreenCapture);
@@ -64,8 +64,7 @@ namespace TalbeVo.Tests
         [Fact]
         public void PreviewLeavesUntickedPartsEmptyAndCaptureMenuDisabled()
         {
-            FrmErrorReport preview = Preview(false);
-            Ui.Run(() =>
+            Preview(false, preview =>
             {
                 Assert.Null(Ui.Field<PropertyGrid>(preview, "_propertyGridSessionEnvironment").SelectedObject);
                 Assert.Null(Ui.Field<PictureBox>(preview, "_pictureBoxScreenCapture").Image);
@@ -127,9 +126,9 @@ namespace TalbeVo.Tests
 
         /// <summary>
         /// With a trace entry and a running log, opens the error dialog, sets every check box as given,
-        /// and hands back the preview it opened, closed with its OK button while the error dialog stays open.
+        /// and looks at the preview it opened before closing it with its OK button while the error dialog stays open.
         /// </summary>
-        private static FrmErrorReport Preview(bool include)
+        private static void Preview(bool include, Action<FrmErrorReport> look)
         {
             string logPath = Path.Combine(Path.GetTempPath(), "talbevo-log-" + Guid.NewGuid().ToString("N") + ".log");
             TextFileLog log = new TextFileLog(true);
@@ -139,13 +138,19 @@ namespace TalbeVo.Tests
                 new SolnovanException("traced failure", null, "frame");
                 log.StartLogging(logPath, false);
                 FrmErrorReport preview = null;
+                Exception failure = null;
                 bool detailOpen = false;
                 DialogResult result = Ui.Run(() =>
                 {
                     Ui.When<FrmDetailError>(f =>
                     {
                         foreach (string box in Boxes) Ui.Field<CheckBox>(f, box).Checked = include;
-                        Ui.When<FrmErrorReport>(r => { preview = r; Ui.Click(r, "_buttonOK"); });
+                        Ui.When<FrmErrorReport>(r =>
+                        {
+                            preview = r;
+                            try { look(r); } catch (Exception e) { failure = e; }
+                            Ui.Click(r, "_buttonOK");
+                        });
                         Ui.Click(f, "_buttonPreviewReport");
                         detailOpen = f.Visible;
                         Ui.Click(f, "_buttonOK");
@@ -153,10 +158,10 @@ namespace TalbeVo.Tests
                     return FormSupport.ShowErrorDetailDialog("Disk full", "While saving", null);
                 });
                 Assert.NotNull(preview);
+                if (failure != null) ExceptionDispatchInfo.Capture(failure).Throw();
                 Assert.Equal(DialogResult.OK, preview.DialogResult);
                 Assert.True(detailOpen);
                 Assert.Equal(DialogResult.OK, result);
-                return preview;
             }
             finally
             {
