@@ -128,11 +128,11 @@ namespace Talrilia.TalbeVo.Support
             }
 
             //Set form icon
-            Icon = TalbeVo.Icons.IconSupport.GetIcon(Icons.IconImage.ErrorButton);
+            Icon = IconSupport.GetIcon(IconImage.ErrorButton);
 
             //Set icons
-            _toolStripMenuItemShowFullImage.Image = TalbeVo.Bitmaps.BitmapSupport.GetBitmap(BitmapImage.ArrowOut);
-            _toolStripMenuItemSaveToFile.Image = TalbeVo.Bitmaps.BitmapSupport.GetBitmap(BitmapImage.FloppyDisk);
+            _toolStripMenuItemShowFullImage.Image = BitmapSupport.GetBitmap(BitmapImage.ArrowOut);
+            _toolStripMenuItemSaveToFile.Image = BitmapSupport.GetBitmap(BitmapImage.FloppyDisk);
 
             //Check session environment
             if (_errorReport.SessionEnvironment != null)

@@ -145,10 +145,10 @@ namespace Talrilia.TalbeVo.Support
             CancelButton = _buttonCancel;
 
             //Set the form icon
-            Icon = TalbeVo.Icons.IconSupport.GetIcon(Icons.IconImage.Lock);
+            Icon = IconSupport.GetIcon(IconImage.Lock);
 
             //Set the form image
-            _pictureBoxUser.Image = TalbeVo.Bitmaps.BitmapSupport.GetBitmap(Bitmaps.BitmapImage.UserDefault64x64);
+            _pictureBoxUser.Image = BitmapSupport.GetBitmap(BitmapImage.UserDefault64x64);
 
             //Check UserName
             _comboBoxUserName.Text = _userName;
