@@ -15,17 +15,17 @@ namespace Talrilia.TalbeVo.Animations
         {
             // The animations are embedded in this library, under the default namespace plus folder
             // plus file name, like the icons.
-            Assembly ass = Assembly.GetExecutingAssembly();
+            Assembly assembly = Assembly.GetExecutingAssembly();
             #region SWITCH
 
             switch (image)
             {
                 case AnimationImage.LoaderBar1:
-                    return Image.FromStream(ass.GetManifestResourceStream("TalbeVo.Animations.loader_bar1.gif"));
+                    return Image.FromStream(assembly.GetManifestResourceStream("TalbeVo.Animations.loader_bar1.gif"));
                 case AnimationImage.LoaderBigCirleBall:
-                    return Image.FromStream(ass.GetManifestResourceStream("TalbeVo.Animations.loader_big_circle_ball.gif"));
+                    return Image.FromStream(assembly.GetManifestResourceStream("TalbeVo.Animations.loader_big_circle_ball.gif"));
                 case AnimationImage.LoaderXboxCircle:
-                    return Image.FromStream(ass.GetManifestResourceStream("TalbeVo.Animations.loader_xbox_circle.gif"));
+                    return Image.FromStream(assembly.GetManifestResourceStream("TalbeVo.Animations.loader_xbox_circle.gif"));
                 default:
                     throw new SolnovanException(
                         "Unknown AnimationImage member", Convert.ToInt32(image), Environment.StackTrace);

@@ -15,7 +15,7 @@ namespace Talrilia.TalbeVo.Icons
         {
             // The executing assembly is this library, so the icons must be embedded in it, not in
             // the calling application.
-            Assembly ass = Assembly.GetExecutingAssembly();
+            Assembly assembly = Assembly.GetExecutingAssembly();
             #region SWITCH
 
             // Each call builds a new Icon from a fresh stream; a new IconImage member needs its
@@ -27,37 +27,37 @@ namespace Talrilia.TalbeVo.Icons
                     // renaming or moving an .ico file changes the name and
                     // GetManifestResourceStream returns null, which makes the Icon constructor
                     // throw.
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.bug_magnify.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.bug_magnify.ico"));
                 case IconImage.CSharpClass:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.csharpclass.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.csharpclass.ico"));
                 case IconImage.DatasourceSyncTable:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.datasource_sync_table.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.datasource_sync_table.ico"));
                 case IconImage.Debug:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.debug.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.debug.ico"));
                 case IconImage.ErrorButton:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.error_button.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.error_button.ico"));
                 case IconImage.Lock:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.lock.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.lock.ico"));
                 case IconImage.Logging:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.logging.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.logging.ico"));
                 case IconImage.Properties:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.properties.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.properties.ico"));
                 case IconImage.CALLAREL_Server:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.CALLAREL_Server.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.CALLAREL_Server.ico"));
                 case IconImage.CALLAREL_SoftSync:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.CALLAREL_SoftSync.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.CALLAREL_SoftSync.ico"));
                 case IconImage.CALLAREL_SQLMigrator:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.CALLAREL_SQLMigrator.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.CALLAREL_SQLMigrator.ico"));
                 case IconImage.Search:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.search.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.search.ico"));
                 case IconImage.Settings:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.settings.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.settings.ico"));
                 case IconImage.SoftwinAPI:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.softwinapi.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.softwinapi.ico"));
                 case IconImage.WebDown:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.web_down.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.web_down.ico"));
                 case IconImage.WebUp:
-                    return new Icon(ass.GetManifestResourceStream("TalbeVo.Icons.web_up.ico"));
+                    return new Icon(assembly.GetManifestResourceStream("TalbeVo.Icons.web_up.ico"));
                 case IconImage.Default:
                 // Default is not a real icon; it and any value missing from this switch throw,
                 // carrying the numeric value of image to show which member was not mapped.
