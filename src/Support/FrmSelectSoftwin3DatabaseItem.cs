@@ -40,7 +40,7 @@ namespace Talrilia.TalbeVo.Support
         // Form events
         // ************************************************************
 
-        private void FrmSoftwin3ConfigTree_Load(object sender, EventArgs e)
+        private void FrmSelectSoftwin3DatabaseItem_Load(object sender, EventArgs e)
         {
             // Any other selection type keeps the designer title "Select Database Item".
             switch(_selectionType)
@@ -226,7 +226,7 @@ namespace Talrilia.TalbeVo.Support
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Select Database Item";
-            this.Load += new System.EventHandler(this.FrmSoftwin3ConfigTree_Load);
+            this.Load += new System.EventHandler(this.FrmSelectSoftwin3DatabaseItem_Load);
             this.ResumeLayout(false);
         }
     }
