@@ -353,9 +353,8 @@ namespace Talrilia.TalbeVo.Support
         /// <param name="e">event data</param>
 		private void _dataGridViewDevTrace_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
-			// Only the fifth column holds the stack trace marker, so clicks on other cells are
-			// ignored; reordering the grid columns would break this check.
-			if (e.ColumnIndex != 4) return;
+			// Only the Stack Trace column holds the marker, so clicks on other cells are ignored.
+			if (e.ColumnIndex != _dataGridViewColumnStackTrace.Index) return;
 			
 			// get tag for stack trace
 			string tag = (string)_dataGridViewDevTrace.Rows[e.RowIndex].Tag;

@@ -234,8 +234,7 @@ namespace Talrilia.TalbeVo.Support
 
 		#region Private / Protected utility methods
 		/// <summary>
-		/// Invoke is synchronous, so the worker waits until the icon is drawn. Cells[1] is the
-		/// Status column.
+		/// Invoke is synchronous, so the worker waits until the icon is drawn.
 		/// </summary>
 		protected void UpdateGridRow(DataGridViewRow dataGridRow,BitmapImage image)
 		{
@@ -247,7 +246,7 @@ namespace Talrilia.TalbeVo.Support
 			}
 			else
 			{
-				dataGridRow.Cells[1].Value = BitmapSupport.GetBitmap(image);
+				dataGridRow.Cells[_dataGridColumnStatus.Index].Value = BitmapSupport.GetBitmap(image);
 				dataGridRow.Selected = true;
 			}
 		}
@@ -285,7 +284,7 @@ namespace Talrilia.TalbeVo.Support
 				{
 					// Execute method and get result
 					GenericMethodDelegate genericDelegate = (GenericMethodDelegate)dataGridRow.Tag;
-					String status = String.Format("Executing: {0}",dataGridRow.Cells[0].Value);
+					String status = String.Format("Executing: {0}",dataGridRow.Cells[_dataGridColumnMethod.Index].Value);
 					_statusStrip.Invoke(new MethodInvoker(delegate { _toolStripStatusLabel.Text = status; }));
 					// Called with no arguments. An exception from the call or from GetResult marks
 					// the row as failed.
